@@ -103,3 +103,13 @@ public class ScoreControlClass
 	public int score;
 
 }
+
+[Serializable]
+public class GameLevelClass
+{
+	// This class is used to store the Player level.
+
+	// Highest level unlocked
+	public int currentLevel;
+
+}
