@@ -61,12 +61,18 @@ public static class Scenes
         box.tag = "sliceObject";
         box.AddComponent<Rigidbody2D>();
 
-        GameObject target = new GameObject("target");
-        target.transform.position = new Vector3(0, -3, 0);
+        Target("target", new Vector3(0, -3, 0));
+    }
+
+    /// <summary>A target that a sliceObject piece must hit, with a hit sound half a second long.</summary>
+    public static PointObjectCollisionScript Target(string name, Vector3 position)
+    {
+        GameObject target = new GameObject(name);
+        target.transform.position = position;
         target.AddComponent<CircleCollider2D>();
         target.AddComponent<Animator>();
         target.AddComponent<AudioSource>().clip = new AudioClip { length = 0.5f };
-        target.AddComponent<PointObjectCollisionScript>();
+        return target.AddComponent<PointObjectCollisionScript>();
     }
 
     /// <summary>A sprite with a 2 by 2 square outline.</summary>

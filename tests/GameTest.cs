@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -47,6 +48,27 @@ public abstract class GameTest : IDisposable
         Application.LoadLevel(scene);
         Host.Frame();
     }
+
+    protected static T Script<T>(string objectName) => GameObject.Find(objectName).GetComponent<T>();
+
+    /// <summary>Delivers a collision as the physics engine would: other runs into target.</summary>
+    protected static void Hit(GameObject target, GameObject other) =>
+        target.SendMessage("OnCollisionEnter2D", new Collision2D(other, target.GetComponent<Collider2D>()));
+
+    /// <summary>A level of the given number run by slice manager T, with a camera and a replay button.</summary>
+    protected static T Level<T>(int level) where T : MonoBehaviour, new()
+    {
+        SceneControlManager.currentLevel = level;
+        new GameObject("Main Camera").AddComponent<Camera>();
+        Scenes.Ui<UnityEngine.UI.Button>("btnReplay");
+        GameObject manager = new GameObject("SliceManager");
+        manager.AddComponent<AudioSource>();
+        return manager.AddComponent<T>();
+    }
+
+    /// <summary>The active piece whose outline's box holds the point.</summary>
+    protected static GameObject PieceAt(float x, float y) => Resources.FindObjectsOfTypeAll<PolygonCollider2D>()
+        .First(piece => piece.gameObject.activeInHierarchy && piece.bounds.min.x < x && x < piece.bounds.max.x && piece.bounds.min.y < y && y < piece.bounds.max.y).gameObject;
 
     public void Dispose()
     {

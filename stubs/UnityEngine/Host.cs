@@ -25,8 +25,8 @@ namespace UnityEngine
         public static Action<string> sceneBuilder;
 
         /// <summary>
-        /// Runs frames: a pending scene load first, then Awake, Start and Update on the scripts of
-        /// active objects, then the coroutines that were waiting before the frame.
+        /// Runs frames: a pending scene load first, then Awake (for scripts not yet awoken), Start and
+        /// Update on the scripts of active objects, then the coroutines that were waiting before the frame.
         /// </summary>
         public static void Frame(int count = 1, float deltaTime = 0.02f)
         {
@@ -36,7 +36,7 @@ namespace UnityEngine
                 if (SceneManager.pending != null)
                     LoadScene();
                 foreach (MonoBehaviour script in Scripts())
-                    if (script.phase == 0) { script.phase = 1; Call(script, "Awake"); }
+                    if (script.phase == 0) Awake(script);
                 foreach (MonoBehaviour script in Scripts())
                     if (script.phase == 1 && script.enabled) { script.phase = 2; Call(script, "Start"); }
                 List<Routine> waiting = routines.ToList();
@@ -82,6 +82,12 @@ namespace UnityEngine
             Social.localUser = new Social.LocalUser();
             Social.reportedScores.Clear();
             RewardBasedVideoAd.Instance = new RewardBasedVideoAd();
+        }
+
+        internal static void Awake(MonoBehaviour script)
+        {
+            script.phase = 1;
+            Call(script, "Awake");
         }
 
         internal static void StartCoroutine(MonoBehaviour owner, IEnumerator steps)

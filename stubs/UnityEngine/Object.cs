@@ -104,7 +104,10 @@ namespace UnityEngine
 
         public void SetActive(bool value) => activeSelf = value;
 
-        /// <summary>A RectTransform takes the place of the plain Transform, as in the engine.</summary>
+        /// <summary>
+        /// A RectTransform takes the place of the plain Transform, as in the engine. A script on an
+        /// active object is awoken at once.
+        /// </summary>
         public T AddComponent<T>() where T : Component, new()
         {
             T component = new T { gameObject = this };
@@ -114,6 +117,8 @@ namespace UnityEngine
                 transform = newTransform;
             }
             components.Add(component);
+            if (component is MonoBehaviour script && activeInHierarchy)
+                Host.Awake(script);
             return component;
         }
 
