@@ -33,13 +33,13 @@ namespace UnityEngine
             for (int i = 0; i < count; i++)
             {
                 Time.deltaTime = deltaTime;
+                List<Routine> waiting = routines.ToList();
                 if (SceneManager.pending != null)
                     LoadScene();
                 foreach (MonoBehaviour script in Scripts())
                     if (script.phase == 0) Awake(script);
                 foreach (MonoBehaviour script in Scripts())
                     if (script.phase == 1 && script.enabled) { script.phase = 2; Call(script, "Start"); }
-                List<Routine> waiting = routines.ToList();
                 foreach (MonoBehaviour script in Scripts())
                     if (script.phase == 2 && script.enabled) Call(script, "Update");
                 foreach (Routine routine in waiting)
