@@ -67,9 +67,7 @@ namespace UnityEngine
         /// <summary>Empties the scene and puts the engine and services back as a new start finds them.</summary>
         public static void Reset(string persistentDataPath)
         {
-            foreach (GameObject go in GameObject.scene.ToArray())
-                Object.Destroy(go);
-            routines.Clear();
+            EmptyScene();
             sceneBuilder = null;
             SceneManager.pending = null;
             Application.loadedLevelName = null;
@@ -124,11 +122,16 @@ namespace UnityEngine
         {
             string name = SceneManager.pending;
             SceneManager.pending = null;
+            EmptyScene();
+            Application.loadedLevelName = name;
+            sceneBuilder?.Invoke(name);
+        }
+
+        private static void EmptyScene()
+        {
             foreach (GameObject go in GameObject.scene.ToArray())
                 Object.Destroy(go);
             routines.Clear();
-            Application.loadedLevelName = name;
-            sceneBuilder?.Invoke(name);
         }
     }
 }
