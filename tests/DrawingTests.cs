@@ -3,24 +3,18 @@ using Xunit;
 
 public class DrawingTests : GameTest
 {
-    private static void Pointer(float x, float y, bool pressed)
-    {
-        Input.SetPointer(Camera.main.WorldToScreenPoint(new Vector3(x, y, 0)), pressed);
-        Host.Frame();
-    }
-
     [Fact]
     public void PressDragAndReleaseDrawOneSegmentPerPress()
     {
         new GameObject("Main Camera").AddComponent<Camera>();
         new GameObject("LineDrawManager").AddComponent<LineDrawManagerScript>();
-        Pointer(0, 0, true);
-        Pointer(1, 1, true);
+        Host.Touch(new Vector2(0, 0), true);
+        Host.Touch(new Vector2(1, 1), true);
         LineRenderer line = Script<LineRenderer>("Line0");
         Assert.Equal("(0.00, 0.00, -1.00) (1.00, 1.00, -1.00)", line.GetPosition(0) + " " + line.GetPosition(1));
-        Pointer(2, 0, false);
+        Host.Touch(new Vector2(2, 0), false);
         Assert.Null(Script<LineRenderer>("Line0"));
-        Pointer(2, 0, true);
+        Host.Touch(new Vector2(2, 0), true);
         Assert.NotNull(Script<LineRenderer>("Line1"));
     }
 

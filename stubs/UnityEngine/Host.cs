@@ -56,11 +56,15 @@ namespace UnityEngine
         /// <summary>A press at one world point, a drag to another and a release, one frame each.</summary>
         public static void Swipe(Vector2 from, Vector2 to)
         {
-            Input.SetPointer(Camera.main.WorldToScreenPoint(from), true);
-            Frame();
-            Input.SetPointer(Camera.main.WorldToScreenPoint(to), true);
-            Frame();
-            Input.SetPointer(Camera.main.WorldToScreenPoint(to), false);
+            Touch(from, true);
+            Touch(to, true);
+            Touch(to, false);
+        }
+
+        /// <summary>Puts the pointer on a world point, pressed or not, and runs a frame.</summary>
+        public static void Touch(Vector2 worldPoint, bool pressed)
+        {
+            Input.SetPointer(Camera.main.WorldToScreenPoint(worldPoint), pressed);
             Frame();
         }
 
