@@ -69,9 +69,13 @@ namespace UnityEngine
     {
         private static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
 
-        private static Dictionary<string, int> Read() => File.Exists(FilePath)
-            ? File.ReadAllLines(FilePath).Select(line => line.Split('=')).ToDictionary(pair => pair[0], pair => int.Parse(pair[1]))
-            : new Dictionary<string, int>();
+        private static Dictionary<string, int> Read()
+        {
+            string path = FilePath;
+            return File.Exists(path)
+                ? File.ReadAllLines(path).Select(line => line.Split('=')).ToDictionary(pair => pair[0], pair => int.Parse(pair[1]))
+                : new Dictionary<string, int>();
+        }
 
         public static int GetInt(string key) => Read().TryGetValue(key, out int value) ? value : 0;
 
