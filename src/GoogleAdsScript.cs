@@ -24,6 +24,8 @@ public class GoogleAdsScript : MonoBehaviour
 	private BannerView bannerView;
     private static InterstitialAd interstitial;
     public static RewardBasedVideoAd rewardAd;
+    // Set by the reward event, which may arrive off the main thread; SkipLevelScript's Update gives it.
+    public static volatile bool isRewardEarned;
 
     /// <summary>
     /// Must run before RequestRewardVideo or showRewardVideo, because rewardAd stays null until
@@ -183,7 +185,7 @@ public class GoogleAdsScript : MonoBehaviour
 
     /// <summary>
     /// The reward type and amount are only logged. Any completed rewarded view advances exactly one
-    /// level.
+    /// level, on the main thread's next frame.
     /// </summary>
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
@@ -191,7 +193,7 @@ public class GoogleAdsScript : MonoBehaviour
         double amount = args.Amount;
         Debug.Log("admob HandleRewardBasedVideoRewarded event received for "
                             + amount.ToString() + " " + type);
-        GiveReward();
+        isRewardEarned = true;
     }
 
     public void HandleRewardBasedVideoLeftApplication(object sender, EventArgs args)

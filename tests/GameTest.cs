@@ -31,6 +31,7 @@ public abstract class GameTest : IDisposable
         PlayGuideScript.isLineAllowed = true;
         InHouseAdsScript.showAd = true;
         GoogleAdsScript.rewardAd = null;
+        GoogleAdsScript.isRewardEarned = false;
     }
 
     /// <summary>Everything logged since the test began, or since the last call with clear set.</summary>

@@ -89,7 +89,8 @@ public class LevelTests : GameTest
         SaveLoad.SaveGameLevel(4);
         RunOutOfMoves(4);
         GameObject.Find("skipLevel").SendMessage("OnMouseDown");
-        Host.Frame();
+        Assert.Equal(4, SaveLoad.LoadGameLevel()); // the ad's reward event only marks it; the button's next frame gives it
+        Host.Frame(2);
         Assert.Equal("Level_5", Application.loadedLevelName);
         Assert.Equal(5, SaveLoad.LoadGameLevel());
         Assert.Equal(1, PlayerPrefs.GetInt("PlayCount"));
@@ -104,8 +105,9 @@ public class LevelTests : GameTest
         Load("HomeScene");
         SaveLoad.SaveGameLevel(saved);
         SceneControlManager.currentLevel = level;
+        new GameObject("skipLevel").AddComponent<SkipLevelScript>();
         new GoogleAdsScript().showRewardVideo();
-        Host.Frame();
+        Host.Frame(2);
         Assert.Equal(scene, Application.loadedLevelName);
         Assert.Equal(savedAfter, SaveLoad.LoadGameLevel());
     }
