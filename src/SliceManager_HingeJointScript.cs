@@ -216,8 +216,7 @@ public class SliceManager_HingeJointScript : MonoBehaviour {
 		
 		foreach (Vector2 localPoint in poly.points)
 		{
-			// Uses this manager's transform, not the polygon's, to map points into world space.
-			Vector3 worldPoint = transform.TransformPoint (localPoint);
+			Vector3 worldPoint = poly.transform.TransformPoint (localPoint);
 			float distance = Vector2.Distance (worldPoint, point);
 			
 			if (distance < closestDistance)
@@ -236,7 +235,7 @@ public class SliceManager_HingeJointScript : MonoBehaviour {
 	
 		foreach (Vector2 localPoint in poly.points)
 		{
-			Vector3 worldPoint = transform.TransformPoint (localPoint);
+			Vector3 worldPoint = poly.transform.TransformPoint (localPoint);
 			float distance = Vector2.Distance (worldPoint, point);
 			
 			if (distance < closestDistance)
@@ -255,7 +254,7 @@ public class SliceManager_HingeJointScript : MonoBehaviour {
 		
 		foreach (Vector2 localPoint in poly.points)
 		{
-			Vector3 worldPoint = transform.TransformPoint (localPoint);
+			Vector3 worldPoint = poly.transform.TransformPoint (localPoint);
 			totalpoints += worldPoint;
 		}
 		

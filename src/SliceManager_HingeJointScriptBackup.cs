@@ -173,7 +173,7 @@ public class SliceManager_HingeJointScriptBackup : MonoBehaviour {
 		
 		foreach (Vector2 localPoint in poly.points)
 		{
-			Vector3 worldPoint = transform.TransformPoint (localPoint);
+			Vector3 worldPoint = poly.transform.TransformPoint (localPoint);
 			float distance = Vector2.Distance (worldPoint, point);
 			
 			if (distance < closestDistance)
@@ -192,7 +192,7 @@ public class SliceManager_HingeJointScriptBackup : MonoBehaviour {
 		
 		foreach (Vector2 localPoint in poly.points)
 		{
-			Vector3 worldPoint = transform.TransformPoint (localPoint);
+			Vector3 worldPoint = poly.transform.TransformPoint (localPoint);
 			float distance = Vector2.Distance (worldPoint, point);
 			
 			if (distance < closestDistance)
@@ -211,7 +211,7 @@ public class SliceManager_HingeJointScriptBackup : MonoBehaviour {
 		
 		foreach (Vector2 localPoint in poly.points)
 		{
-			Vector3 worldPoint = transform.TransformPoint (localPoint);
+			Vector3 worldPoint = poly.transform.TransformPoint (localPoint);
 			totalpoints += worldPoint;
 		}
 		

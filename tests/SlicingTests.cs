@@ -145,10 +145,12 @@ public class SlicingTests : GameTest
     public void MovesLabelShowsUsedOverAllowed()
     {
         Scenes.Ui<Text>("lblMoves");
-        Level<SliceManager_HingeJointScriptBackup>(5).numberOfMoves = 2;
+        SliceManager_HingeJointScriptBackup slicer = Level<SliceManager_HingeJointScriptBackup>(5);
+        (slicer.numberOfMoves, slicer.anchor1, slicer.anchor2, slicer.transform.position) = (2, new Vector2(-1, 0), new Vector2(1, 0), new Vector3(10, 0, 0));
         HingedBar();
         Assert.Equal("0 / 2", Script<Text>("lblMoves").text);
         Host.Swipe(new Vector2(0.2f, -3), new Vector2(0.2f, 3));
         Assert.Equal("1 / 2", Script<Text>("lblMoves").text);
+        Assert.Equal(-1, PieceAt(-0.5f, 0).GetComponent<HingeJoint2D>().anchor.x);
     }
 }
