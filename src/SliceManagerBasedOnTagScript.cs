@@ -30,7 +30,7 @@ public class SliceManagerBasedOnTagScript : MonoBehaviour {
 		if(numberOfMoves==1) {
 			posX = 0f;
 		} else	if(numberOfMoves%2==0) {
-			posX = -0.2f * (numberOfMoves/2);
+			posX = -0.35f * (numberOfMoves/2) + 0.175f;
 		} else {
 			posX = -0.35f * (numberOfMoves/2);
 		}

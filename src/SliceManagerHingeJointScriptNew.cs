@@ -49,8 +49,8 @@ public class SliceManagerHingeJointScriptNew : MonoBehaviour
 
         sliceCounter = 0;
 
-        // Leftmost icon x so the row sits near centre: 1 move gives 0; 4 moves gives -0.20*2 =
-        // -0.40; 3 moves gives -0.35*1 = -0.35. Integer division drops the half for odd counts.
+        // Leftmost icon x so the row is centred: 1 move gives 0; 4 moves gives -0.35*2 + 0.175 =
+        // -0.525; 3 moves gives -0.35*1 = -0.35. Integer division drops the half for odd counts.
         float adjustMovesPosition = -0.35f;
         if (numberOfMoves == 1)
         {
@@ -58,7 +58,7 @@ public class SliceManagerHingeJointScriptNew : MonoBehaviour
         }
         else if (numberOfMoves % 2 == 0)
         {
-            adjustMovesPosition = -0.20f * (numberOfMoves / 2);
+            adjustMovesPosition = -0.35f * (numberOfMoves / 2) + 0.175f;
         }
         else
         {

@@ -38,7 +38,7 @@ public class SliceManagerScript : MonoBehaviour
 
         movesSprite = Resources.Load<Sprite>("slice-moves");
 
-        // Same icon layout as the hinge slicer: 4 moves start at -0.40, 3 moves at -0.35, 0.35
+        // Same icon layout as the hinge slicer: 4 moves start at -0.525, 3 moves at -0.35, 0.35
         // apart.
         float adjustMovesPosition = -0.35f;
         if(numberOfMoves == 1)
@@ -47,7 +47,7 @@ public class SliceManagerScript : MonoBehaviour
         }
         else if(numberOfMoves %2 == 0)
         {
-            adjustMovesPosition = - 0.20f * (numberOfMoves / 2);
+            adjustMovesPosition = - 0.35f * (numberOfMoves / 2) + 0.175f;
         }
         else
         {

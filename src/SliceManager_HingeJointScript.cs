@@ -39,13 +39,13 @@ public class SliceManager_HingeJointScript : MonoBehaviour {
 
 		sliceCounter = 0;
 		movesSprite = Resources.Load<Sprite> ("slice-moves");
-		// Centres the row of move icons around x = 0: 4 moves start at -0.4, 3 moves at -0.35,
+		// Centres the row of move icons around x = 0: 4 moves start at -0.525, 3 moves at -0.35,
 		// each icon 0.35 apart.
 		float posX=-0.35f;
 		if(numberOfMoves==1) {
 			posX = 0f;
 		} else	if(numberOfMoves%2==0) {
-			posX = -0.2f * (numberOfMoves/2);
+			posX = -0.35f * (numberOfMoves/2) + 0.175f;
 		} else {
 			posX = -0.35f * (numberOfMoves/2);
 		}
