@@ -107,10 +107,9 @@ public class SliceManagerHingeJointScriptNew : MonoBehaviour
                 }
                 else
                 {
-                    // The suffix is appended to the field itself, so every later swipe adds
-                    // another " | hingeObject" to the filter string.
-                    sliceTag = sliceTag + " | hingeObject";
-                    SpriteSlicer2D.SliceAllSprites(mouseStartPosition, mouseCurrentPosition, false, ref slices, sliceTag);
+                    // The filter adds hinge pieces to the set tag; the field itself stays as set.
+                    string tagFilter = sliceTag + " | hingeObject";
+                    SpriteSlicer2D.SliceAllSprites(mouseStartPosition, mouseCurrentPosition, false, ref slices, tagFilter);
                 }
 
                 mousePressed = false;

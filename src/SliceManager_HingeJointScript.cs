@@ -82,10 +82,9 @@ public class SliceManager_HingeJointScript : MonoBehaviour {
 					if(sliceTag=="none") {
 						SpriteSlicer2D.SliceAllSprites (mouseStartPosition, mousePosition, false, ref slicedItems);
 					} else {
-						// This appends on every swipe, so after several cuts the filter string
-						// grows with repeated " | hingeObject" parts.
-						sliceTag = sliceTag + " | hingeObject";
-						SpriteSlicer2D.SliceAllSprites (mouseStartPosition, mousePosition, false, ref slicedItems, sliceTag);
+						// The filter adds hinge pieces to the set tag; the field itself stays as set.
+						string tagFilter = sliceTag + " | hingeObject";
+						SpriteSlicer2D.SliceAllSprites (mouseStartPosition, mousePosition, false, ref slicedItems, tagFilter);
 					}
 					mousePressed = false;
 					// A swipe that cuts nothing does not use up a move.

@@ -60,8 +60,8 @@ public class SliceManager_HingeJointScriptBackup : MonoBehaviour {
 					if(sliceTag=="none") {
 						SpriteSlicer2D.SliceAllSprites (mouseStartPosition, mousePosition, false, ref slicedItems);
 					} else {
-						sliceTag = sliceTag + " | hingeObject";
-						SpriteSlicer2D.SliceAllSprites (mouseStartPosition, mousePosition, false, ref slicedItems, sliceTag);
+						string tagFilter = sliceTag + " | hingeObject";
+						SpriteSlicer2D.SliceAllSprites (mouseStartPosition, mousePosition, false, ref slicedItems, tagFilter);
 					}
 					mousePressed = false;
 					if (slicedItems.Count > 0) {
