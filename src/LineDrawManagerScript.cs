@@ -38,9 +38,9 @@ public class LineDrawManagerScript : MonoBehaviour {
 			mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			mousePos.z = -1;
 			line.SetPosition(1, mousePos);
-			// After the renderer is destroyed, line compares as null, so the next press creates a
+			// After the line's object is destroyed, line compares as null, so the next press creates a
 			// fresh object named with the new count.
-			Destroy(line);
+			Destroy(line.gameObject);
 			currLines++;
 		}// keep drawing, while holding mouse button
 		else if (Input.GetMouseButton(0) && line)

@@ -13,7 +13,7 @@ public class DrawingTests : GameTest
         LineRenderer line = Script<LineRenderer>("Line0");
         Assert.Equal("(0.00, 0.00, -1.00) (1.00, 1.00, -1.00)", line.GetPosition(0) + " " + line.GetPosition(1));
         Host.Touch(new Vector2(2, 0), false);
-        Assert.Null(Script<LineRenderer>("Line0"));
+        Assert.Null(GameObject.Find("Line0"));
         Host.Touch(new Vector2(2, 0), true);
         Assert.NotNull(Script<LineRenderer>("Line1"));
     }
