@@ -93,7 +93,7 @@ public class SliceManager_HingeJointScript : MonoBehaviour {
 						for (int i = 0; i < slicedItems.Count; i++) {
 							List<HingeSliceObjectClass> slicedHingeItems = new List<HingeSliceObjectClass> ();
 							for (int j = 0; j < slicedItems [i].ChildObjects.Count; j++) {
-								GameObject sliceitem = (GameObject)slicedItems [i].ChildObjects [j];
+								GameObject sliceitem = slicedItems [i].ChildObjects [j];
 								if (sliceitem.tag == "hingeObject") {
 									hingeCounter++;
 									PolygonCollider2D poligon = sliceitem.GetComponent<PolygonCollider2D> ();
