@@ -68,14 +68,14 @@ public class SaveLoad : MonoBehaviour {
 
     public static void SaveGameScore(int score)
     {
-         ScoreControlClass gameLevel = new ScoreControlClass();
-        gameLevel.score = score;
+         ScoreControlClass gameScore = new ScoreControlClass();
+        gameScore.score = score;
 
         BinaryFormatter binaryFormatter = new BinaryFormatter();
         string filename = Application.persistentDataPath + "/" + scoreFile;
         using (FileStream fileStream = File.Create(filename))
         {
-            binaryFormatter.Serialize(fileStream, gameLevel);
+            binaryFormatter.Serialize(fileStream, gameScore);
         }
     }
 
@@ -88,12 +88,12 @@ public class SaveLoad : MonoBehaviour {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             binaryFormatter.Binder = new SaveDataBinder();
 
-            ScoreControlClass gameLevel = null;
+            ScoreControlClass gameScore = null;
             using (FileStream fileStream = File.Open(filename, FileMode.Open))
             {
-                gameLevel = (ScoreControlClass)binaryFormatter.Deserialize(fileStream);
+                gameScore = (ScoreControlClass)binaryFormatter.Deserialize(fileStream);
             }
-            return gameLevel.score;
+            return gameScore.score;
 
         }
         else
