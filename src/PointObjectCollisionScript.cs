@@ -99,10 +99,10 @@ public class PointObjectCollisionScript : MonoBehaviour {
     /// The collider is switched off at once so the same target cannot register another hit while
     /// its animation and sound play.
     /// </summary>
-    IEnumerator KillOnAnimationEnd(GameObject gameObject)
+    IEnumerator KillOnAnimationEnd(GameObject contactObject)
     {
 
-        gameObject.GetComponent<CircleCollider2D>().enabled = false;
+        contactObject.GetComponent<CircleCollider2D>().enabled = false;
         if (countCollision >= numberOfObjects)
         {
             GameObject nextBtnObject = GameObject.Find("btnNextLevel");
@@ -120,6 +120,6 @@ public class PointObjectCollisionScript : MonoBehaviour {
         }
         // Requires the AudioSource to have a clip assigned.
         yield return new WaitForSeconds(audioObject.clip.length);
-        Destroy(gameObject);
+        Destroy(contactObject);
     }
 }
