@@ -72,8 +72,8 @@ public class SliceManagerHingeJointScriptNew : MonoBehaviour
         for (int i = numberOfMoves; i > 0; i--)
         {
             GameObject movesGameObj = new GameObject("moveSlice" + i);
-            SpriteRenderer movesSprite = movesGameObj.AddComponent<SpriteRenderer>();
-            movesSprite.sprite = this.movesSprite;
+            SpriteRenderer movesSpriteRenderer = movesGameObj.AddComponent<SpriteRenderer>();
+            movesSpriteRenderer.sprite = movesSprite;
             movesGameObj.transform.position = new Vector3(adjustMovesPosition, 4.58f, 0f);
             movesGameObj.transform.localScale = new Vector3(0.5f, 0.5f, 1.0f);
             adjustMovesPosition = adjustMovesPosition + 0.35f;
@@ -152,14 +152,14 @@ public class SliceManagerHingeJointScriptNew : MonoBehaviour
                                 {
                                     if (hingeJoints[j].name == curObjParentName.Trim())
                                     {
-                                        HingeSliceObjectClass m_HingeSliceObjectClass = new HingeSliceObjectClass();
+                                        HingeSliceObjectClass hingeSliceObject = new HingeSliceObjectClass();
                                         // Distance runs from the joint's connectedAnchor to the
                                         // piece's collider centre; this assumes the piece has a
                                         // PolygonCollider2D.
-                                        m_HingeSliceObjectClass.distance = Vector2.Distance(hingeJoints[j].connectedAnchor, curObjCollider.bounds.center);
-                                        m_HingeSliceObjectClass.hingeObject = curObj;
-                                        m_HingeSliceObjectClass.hingeParentObject = hingeJoints[j];
-                                        hingeParentFoundList.Add(m_HingeSliceObjectClass);
+                                        hingeSliceObject.distance = Vector2.Distance(hingeJoints[j].connectedAnchor, curObjCollider.bounds.center);
+                                        hingeSliceObject.hingeObject = curObj;
+                                        hingeSliceObject.hingeParentObject = hingeJoints[j];
+                                        hingeParentFoundList.Add(hingeSliceObject);
                                     }
                                 }
 

@@ -58,8 +58,8 @@ public class SliceManagerScript : MonoBehaviour
         for (int i = numberOfMoves; i > 0; i--)
         {
             GameObject movesGameObj = new GameObject("moveSlice" + i);
-            SpriteRenderer movesSprite = movesGameObj.AddComponent<SpriteRenderer>();
-            movesSprite.sprite = this.movesSprite;
+            SpriteRenderer movesSpriteRenderer = movesGameObj.AddComponent<SpriteRenderer>();
+            movesSpriteRenderer.sprite = movesSprite;
             movesGameObj.transform.position = new Vector3(adjustMovesPosition, 4.58f, 0f);
             movesGameObj.transform.localScale = new Vector3(0.5f, 0.5f, 1.0f);
             adjustMovesPosition = adjustMovesPosition + 0.35f;
