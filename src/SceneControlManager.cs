@@ -55,8 +55,8 @@ public class SceneControlManager : MonoBehaviour
 		// redundant after the increment but harmless.
 		if ((retryLevelCount % 5) == 0 && retryLevelCount > 0) {
 			retryLevelCount = 0;
-			GoogleAdsScript gs = new GoogleAdsScript ();
-			gs.showInterstitial ();
+			GoogleAdsScript googleAds = new GoogleAdsScript ();
+			googleAds.showInterstitial ();
 		}
 		Application.LoadLevel (Application.loadedLevel);
 
@@ -70,8 +70,8 @@ public class SceneControlManager : MonoBehaviour
 		retryLevelCount = 0;
 		playCounter++;
 		if ((playCounter % 3) == 0 && playCounter > 0) {
-			GoogleAdsScript gs = new GoogleAdsScript ();
-			gs.showInterstitial ();
+			GoogleAdsScript googleAds = new GoogleAdsScript ();
+			googleAds.showInterstitial ();
 		}
 		// The button passes the level just finished; level 3 loads "Level_4". Past totalLevels the
 		// player lands on "ComingSoon", though currentLevel still advances.

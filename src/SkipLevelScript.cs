@@ -22,7 +22,7 @@ public class SkipLevelScript : MonoBehaviour {
 	/// </summary>
 	void OnMouseDown()
 	{
-		GoogleAdsScript gs = new GoogleAdsScript ();
-		gs.showRewardVideo ();
+		GoogleAdsScript googleAds = new GoogleAdsScript ();
+		googleAds.showRewardVideo ();
 	}
 }

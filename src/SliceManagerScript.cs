@@ -166,8 +166,8 @@ public class SliceManagerScript : MonoBehaviour
                 {
                     // Made with new rather than AddComponent, so the instance is not attached to
                     // any GameObject.
-                    GoogleAdsScript gad = new GoogleAdsScript();
-                    gad.RequestRewardVideo();
+                    GoogleAdsScript googleAds = new GoogleAdsScript();
+                    googleAds.RequestRewardVideo();
                 }
             }
         }
