@@ -93,9 +93,9 @@ public class SliceManagerBasedOnTagScript : MonoBehaviour {
 	void createAnimReplayEffect() {
 		GameObject replayObj = GameObject.Find ("btnReplay");
 		replayObj.AddComponent<Animator> ();
-		RuntimeAnimatorController myController = Resources.Load<RuntimeAnimatorController> ("inOutAnim");
-		Animator myComponent = replayObj.GetComponent<Animator> ();
-		myComponent.runtimeAnimatorController = myController;
+		RuntimeAnimatorController animReplayCont = Resources.Load<RuntimeAnimatorController> ("inOutAnim");
+		Animator animReplay = replayObj.GetComponent<Animator> ();
+		animReplay.runtimeAnimatorController = animReplayCont;
 	}
 
 	

@@ -294,9 +294,9 @@ public class SliceManager_HingeJointScript : MonoBehaviour {
 		GameObject replayObj = GameObject.Find ("btnReplay");
 		// Adds a fresh Animator each call; btnReplay must exist in the scene or this throws.
 		replayObj.AddComponent<Animator> ();
-		RuntimeAnimatorController myController = Resources.Load<RuntimeAnimatorController> ("inOutAnim");
-		Animator myComponent = replayObj.GetComponent<Animator> ();
-		myComponent.runtimeAnimatorController = myController;
+		RuntimeAnimatorController animReplayCont = Resources.Load<RuntimeAnimatorController> ("inOutAnim");
+		Animator animReplay = replayObj.GetComponent<Animator> ();
+		animReplay.runtimeAnimatorController = animReplayCont;
 	}
 
 
