@@ -9,7 +9,6 @@ using UnityEngine.EventSystems;
 public class LevelScreenManagerScript : MonoBehaviour {
 	public static int totalLevels = 100;
 
-	static System.Action<bool> pf = null;
 	int currentLevel = 1;
 
 	// Use this for initialization
