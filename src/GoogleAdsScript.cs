@@ -35,9 +35,8 @@ public class GoogleAdsScript : MonoBehaviour
     {
         // Initialize the Google Mobile Ads SDK.
         
-        string appId = android_AppID;
         // Only the Android app id is passed here.
-        MobileAds.Initialize(appId);
+        MobileAds.Initialize(android_AppID);
         
         //rewarded ad
         rewardAd = RewardBasedVideoAd.Instance;
@@ -53,10 +52,8 @@ public class GoogleAdsScript : MonoBehaviour
     public void RequestBanner()
 	{
         Debug.Log("admob banner request");
-		string bannerID = android_BannerID;
-
 		// Create a 320x50 banner at the bottom of the screen.
-		bannerView = new BannerView(bannerID, AdSize.Banner, AdPosition.Bottom);
+		bannerView = new BannerView(android_BannerID, AdSize.Banner, AdPosition.Bottom);
 		
 		// Create an empty ad request.
 		AdRequest request = new AdRequest.Builder().Build();
@@ -73,8 +70,7 @@ public class GoogleAdsScript : MonoBehaviour
 	{
         Debug.Log("admob interstitial request");
         
-        String interID = android_InterstitialID;
-        interstitial = new InterstitialAd(interID);
+        interstitial = new InterstitialAd(android_InterstitialID);
         AdRequest request = new AdRequest.Builder().Build();
         interstitial.LoadAd(request);
 
@@ -92,9 +88,8 @@ public class GoogleAdsScript : MonoBehaviour
     public void RequestRewardVideo()
     {
 		Debug.Log("admob reward request");
-        string rewardID = android_RewardID;
 		AdRequest request = new AdRequest.Builder().Build();
-        rewardAd.LoadAd(request, rewardID);
+        rewardAd.LoadAd(request, android_RewardID);
     }
 
     /// <summary>
