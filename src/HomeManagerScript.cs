@@ -120,9 +120,7 @@ public class HomeManagerScript : MonoBehaviour
 
 	public void btnReviewClicked()
 	{
-		string url = string.Empty;
-
-        url = "http://play.google.com/store/apps/details?id=com.example.game";
+		string url = "http://play.google.com/store/apps/details?id=com.example.game";
 
 		Application.OpenURL(url);
 	}

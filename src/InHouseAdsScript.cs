@@ -53,10 +53,8 @@ public class InHouseAdsScript : MonoBehaviour
 
 		adsCanvas.GetComponent<Canvas>().enabled = false;
         
-		string url = string.Empty;
-
         // androidLinks needs an entry for every index of gamesImages.
-        url = androidLinks [ranNum];
+        string url = androidLinks [ranNum];
 
         Application.OpenURL(url);
 	}
