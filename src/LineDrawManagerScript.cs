@@ -58,9 +58,6 @@ public class LineDrawManagerScript : MonoBehaviour {
 		line.SetVertexCount(2);
 		line.SetWidth(0.03f, 0.03f);
 		
-		Color a = Color.blue;
-		Color b = Color.red;
-		
 		line.useWorldSpace = true;
 	}
 }
