@@ -68,7 +68,7 @@ public class SliceManagerHingeJointScriptNew : MonoBehaviour
         movesSprite = Resources.Load<Sprite>("slice-moves");
 
         // Icons are named moveSlice{n} so Update can find and destroy one per used cut; i counts
-        // down, so moveSlice1 is the leftmost icon.
+        // down, so moveSlice1 is the rightmost icon.
         for (int i = numberOfMoves; i > 0; i--)
         {
             GameObject movesGameObj = new GameObject("moveSlice" + i);
@@ -256,7 +256,7 @@ public class SliceManagerHingeJointScriptNew : MonoBehaviour
                     }
 
                     // sliceCounter was already incremented, so the first cut removes moveSlice1,
-                    // the leftmost icon.
+                    // the rightmost icon.
                     GameObject movesObj = GameObject.Find("moveSlice" + sliceCounter);
                     if (movesObj)
                     {

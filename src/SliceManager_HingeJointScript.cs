@@ -185,7 +185,7 @@ public class SliceManager_HingeJointScript : MonoBehaviour {
 						}
 
 						// Removes the icon whose number equals the moves used, so icons disappear
-						// from the highest-numbered remaining... one per cut.
+						// from the right, one per cut.
 						GameObject movesObject =GameObject.Find ("moveSlice"+sliceCounter);
 						if(movesObject) {
 							Destroy(movesObject.gameObject);
