@@ -160,7 +160,7 @@ public class HomeManagerScript : MonoBehaviour
 	{
 		GameObject btnVolume = GameObject.Find ("btnVolume");
 		Sprite volumeOn = Resources.Load<Sprite>("soundOn");
-		Sprite volumeOff = Resources.Load<Sprite>("soundOff");;
+		Sprite volumeOff = Resources.Load<Sprite>("soundOff");
 
 		if (PlayerVolume == 1) {
 			AudioListener.volume = 0f;
